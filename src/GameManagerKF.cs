@@ -266,8 +266,8 @@ public class GameManagerKF : MonoBehaviour
         }
         else
         { 
-            // ts is only assigned in EndMatch, so this branch relies on it having been read before
-            // any non-arcade setup runs.
+            // The tournament's CPU strength comes from the saved tournament setup.
+            ts = FilesOperations.ReadTournamentSetup();
             ball = sb.paramBallFactor + (4 * ((ts.category + ts.subLevel) - 1));
             reload = sb.paramReloadFactor - (0.1f * ts.category);
             speed = sb.paramSpeedFactor + (2 * ((ts.category + ts.subLevel) - 1));

@@ -112,10 +112,11 @@ public class GameSetupManager : MonoBehaviour {
     }
 
     private void LoadScene(){        
-        // A tournament stays in this scene and closes the panel. Every other mode loads the match
-        // scene.
+        // A tournament stays in this scene, hides the loading overlay and closes the panel. Every
+        // other mode loads the match scene.
         if (GameGlobals.gm == GameMode.Tournament) {
             EventsKF.CallTournamentStarted ();
+            EventsKF.CallHideLoading ();
             gameEntryPanel.SetActive (false);
         } else {
             SceneManager.LoadScene (scName);

@@ -22,6 +22,8 @@ public class ShopManager : MonoBehaviour
         btnHc_3.onClick.AddListener(delegate { Purchase(3); });
         btnHc_4.onClick.AddListener(delegate { Purchase(4); });
         btnHc_5.onClick.AddListener(delegate { Purchase(5); });
+
+        InAppPurchaseManager.instance.OnPurchaseEnded += OnPurchaseEnded;
     }
 
     private void OnDisable()
@@ -32,6 +34,8 @@ public class ShopManager : MonoBehaviour
         btnHc_3.onClick.RemoveAllListeners();
         btnHc_4.onClick.RemoveAllListeners();
         btnHc_5.onClick.RemoveAllListeners();
+
+        InAppPurchaseManager.instance.OnPurchaseEnded -= OnPurchaseEnded;
     }
 
     private void Purchase(int idx)

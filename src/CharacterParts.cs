@@ -1,0 +1,8 @@
+public enum CharacterParts
+{
+    Head,
+    Body,
+    Arms,
+    Legs,
+    Full
+}
