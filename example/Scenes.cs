@@ -363,6 +363,8 @@ public static class Scenes
 
         AmbientCrowd crowd = Make("Crowd").AddComponent<AmbientCrowd>();
         crowd.gmkf = manager;
+        crowd.goalAudioSource = Child<AudioSource>("CrowdGoal", crowd.gameObject);
+        crowd.goalAudioSource.clip = new AudioClip { name = "goal", length = 2f };
         crowd.rndSources = new AudioSource[3];
         for (int i = 0; i < 3; i++)
         {
