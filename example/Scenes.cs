@@ -122,7 +122,9 @@ public static class Scenes
 
         GameObject render = CharacterRender("CharacterRender", null);
         render.AddComponent<PlayerSprites>().charRender = render;
-        render.AddComponent<RenderShop>().charRender = render;
+        RenderShop renderShop = render.AddComponent<RenderShop>();
+        renderShop.charRender = render;
+        renderShop.toColor = new Color(0.3f, 0.3f, 0.3f, 1f);
 
         BuildTournament(menu);
 
