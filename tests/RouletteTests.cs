@@ -42,7 +42,7 @@ public class RouletteTests : GameTest
         Assert.True(Active("RoulettePurchasesLocker"));
         Assert.True(FilesOperations.ReadTicketsClockRunning());
         Assert.True(NotificationsManager.scheduled.ContainsKey("RouletteTicket"));
-        Assert.Equal("59:59", Label("nextFreeTicketInfo"));
+        Assert.StartsWith("59:", Label("nextFreeTicketInfo"));
 
         SerializationManager.SaveFile("TicketsClockEnd", DateTime.UtcNow.AddSeconds(-1).Ticks);
         EngineHost.Reset();

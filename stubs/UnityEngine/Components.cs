@@ -20,14 +20,11 @@ namespace UnityEngine
         public string text;
     }
 
-    public enum ForceMode { Force, Impulse }
-
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float mass = 1f;
         public bool isKinematic;
 

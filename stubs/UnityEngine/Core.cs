@@ -63,8 +63,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;

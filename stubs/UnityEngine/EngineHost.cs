@@ -85,7 +85,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
 
             foreach (Behaviour b in Running())
             {
@@ -155,7 +154,6 @@ namespace UnityEngine
             s_fixedAccumulator = 0f;
             errors.Clear();
             Time.time = 0f;
-            Time.unscaledTime = 0f;
             Time.timeScale = 1f;
             Input.s_held.Clear();
             Input.s_down.Clear();

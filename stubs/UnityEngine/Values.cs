@@ -50,8 +50,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
@@ -120,12 +118,11 @@ namespace UnityEngine
         public static float deltaTime;
         public static float unscaledDeltaTime;
         public static float time;
-        public static float unscaledTime;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { None, Space, Tab, A, D, S, W, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { Space, Tab, A, D, W, LeftArrow, RightArrow, UpArrow }
 
     public static class Input
     {
