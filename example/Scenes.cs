@@ -16,7 +16,7 @@ public static class Scenes
     public const string Menu = "MainMenu";
     public const string Match = "KungFutbol";
 
-    public static readonly string[] CharacterParts = { "Head", "Body", "ArmL", "ArmR", "LegL", "LegR" };
+    public static readonly string[] RenderParts = { "Head", "Body", "ArmL", "ArmR", "LegL", "LegR" };
 
     public static void Register()
     {
@@ -172,9 +172,9 @@ public static class Scenes
     {
         GameObject render = Make(name, parent);
         int[] layers = { HeadLayer, BodyLayer, ArmsLayer, ArmsLayer, LegsLayer, LegsLayer };
-        for (int i = 0; i < CharacterParts.Length; i++)
+        for (int i = 0; i < RenderParts.Length; i++)
         {
-            GameObject part = Make(CharacterParts[i], render);
+            GameObject part = Make(RenderParts[i], render);
             part.layer = layers[i];
             part.AddComponent<SpriteMeshInstance>();
         }
