@@ -359,7 +359,7 @@ public static class Scenes
             keeper.speed = keeper == left ? 2f : -2f;
         }
 
-        GameObject camera = Make("Main Camera");
+        GameObject camera = Make("MainCamera");
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraFollow>();
 

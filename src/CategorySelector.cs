@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One category of the current game mode with its tables (1 to 3). Choosing a table saves the game
-/// setup, and for a tournament a new tournament setup, then opens the entry panel.
+/// setup, and for a tournament a new tournament setup (an arcade match plays to 5 goals), then opens the entry panel.
 /// </summary>
 public class CategorySelector : MonoBehaviour
 {
@@ -51,6 +51,10 @@ public class CategorySelector : MonoBehaviour
             ts.trophiesOnWin = gs.trophiesOnWin;
             ts.trophiesOnLose = gs.trophiesOnLose;
             FilesOperations.SaveTournamentSetup(ts);
+        }
+        else
+        {
+            GameGlobals.goalsLimit = 5;
         }
 
         EventsKF.CallGameSetupSelected();

@@ -95,10 +95,11 @@ public class TournamentManager : MonoBehaviour
             for (int i = 0; i < charsIdxCount; i += 2)
             {
                 r = Random.Range(0, 100);
+                int winner = tsRound == 2 ? ts.charsWinners[r > 49 ? i : i + 1] : (r > 49 ? i : i + 1);
 
-                charsSprites.Add(FilesOperations.ReadCharacterSprites(  r > 49 ? i : i + 1  ));
+                charsSprites.Add(FilesOperations.ReadCharacterSprites(winner));
 
-                charsWinners.Add(r > 49 ? i : i + 1);
+                charsWinners.Add(winner);
 
                 count++;
             }

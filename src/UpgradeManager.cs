@@ -114,7 +114,7 @@ public class UpgradeManager : MonoBehaviour
         }
         else
         {
-            playerData.addedSC = - (2000 * cLevel);
+            playerData.addedSC -= (2000 * cLevel);
             return true;
         }
     }

@@ -7,6 +7,7 @@ public class ArcadeTests : GameTest
     public void ArcadeWinPaysThePrizeAndTrophiesAndTheRewardsScreenClaimsThem()
     {
         StartAfterFirstLaunch(sc: 1500);
+        GameGlobals.goalsLimit = 7; // as a tournament at table 3 leaves it
         Run("click btnArcadeMode", "wait 1", "click btnArcade_1_3");
 
         Assert.True(Active("GameEntryPanel"));
@@ -16,6 +17,7 @@ public class ArcadeTests : GameTest
         Run("click btnPurchaseEntry", "wait 3");
 
         Assert.Equal("KungFutbol", Scene);
+        Assert.Equal("5 Goals", Label("targetLabel"));
         Assert.Equal(500, Data.playerSC);
         Goals("GoalZonePlayer2", 5);
 

@@ -74,7 +74,7 @@ public class MatchTests : GameTest
         Assert.True(Get<TrailRenderer>("Ball").enabled);
 
         Run("set Ball Transform.position 15,5", "set Ball Rigidbody2D.velocity 3,0", "wait 0.1");
-        Assert.Equal(15f, Find("Main Camera").transform.position.x);
+        Assert.Equal(15f, Find("MainCamera").transform.position.x);
         Assert.Equal(Color.cyan, Get<SpriteRenderer>("BallEffect").color);
         Assert.Equal(15f, Find("ShadowBall").transform.position.x);
         Assert.Equal(1.7f / 5f, Find("ShadowBall").transform.localScale.x, 3);

@@ -78,11 +78,14 @@ public class MenuTests : GameTest
         Run("click btnShop", "wait 1");
         Assert.Equal("2,000", Label("powerUpgradePrice"));
 
+        Preferences pending = Data;
+        pending.addedSC = 100;
+        FilesOperations.SavePlayerDataNoEvent(pending);
         Run("click btnUpgradePower", "wait 0.5");
         Assert.True(Get<ProgressBar>("powerProgress").currentPercent > 10f);
         Run("wait 3.5");
         Assert.Equal(2, Data.currentForceLevel);
-        Assert.Equal(500, Data.playerSC);
+        Assert.Equal(600, Data.playerSC);
         Assert.Equal("4,000", Label("powerUpgradePrice"));
         Assert.Equal(20f, Get<ProgressBar>("powerProgress").currentPercent);
 
@@ -123,7 +126,7 @@ public class MenuTests : GameTest
     [Fact]
     public void PendingAmountsCountOnTheirLabelsAndFoldIntoTheBalances()
     {
-        StartAfterFirstLaunch(sc: 100);
+        StartAfterFirstLaunch(sc: 100, trophies: 20);
         Preferences p = Data;
         p.addedSC = 300;
         p.addedTrophies = -5;
@@ -134,9 +137,9 @@ public class MenuTests : GameTest
         Assert.InRange(shown, 101, 499);
         Run("wait 3");
         Assert.Equal("500", Label("SCAmount"));
-        Assert.Equal("0", Label("TrophiesAmount"));
+        Assert.Equal("15", Label("TrophiesAmount"));
         Assert.Equal(0, Data.addedSC);
-        Assert.Equal(0, Data.playerTrophies);
+        Assert.Equal(15, Data.playerTrophies);
 
         Run("click btnMoreHardCoins", "wait 1");
         Assert.True(Active("Shop"));

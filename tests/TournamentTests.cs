@@ -20,6 +20,7 @@ public class TournamentTests : GameTest
         Assert.Same(FilesOperations.GetSpriteMeshByName(chars[3]["Head"], "Head"),
             Find("TournamentRender_3").transform.Find("Head").GetComponent<SpriteMeshInstance>().spriteMesh);
 
+        List<int> roundOneWinners = null;
         for (int round = 0; round < 3; round++)
         {
             Run("click btnPlay", "wait 3");
@@ -31,8 +32,12 @@ public class TournamentTests : GameTest
             {
                 Assert.Equal(round + 1, FilesOperations.ReadTournamentSetup().round);
                 Assert.Equal(0, Data.addedSC);
+                UnityEngine.Random.InitState(round); // fixed draws, where a final drawn between characters 0 and 1 misses the round-1 winner
                 Run("click btnTournMode", "wait 1.5");
                 Assert.True(Active(round == 0 ? "RoundTwo_3" : "RoundThree_1"));
+                List<int> winners = FilesOperations.ReadTournamentSetup().charsWinners;
+                if (round == 1) Assert.Contains(winners[0], roundOneWinners.GetRange(0, 2));
+                roundOneWinners = winners;
             }
         }
 
