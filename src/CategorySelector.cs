@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One category of the current game mode with its tables (1 to 3). Choosing a table saves the game
-/// setup, and for a tournament a new tournament setup (an arcade match plays to 5 goals), then opens the entry panel.
+/// setup, and for a tournament a new tournament setup or for an arcade match its limit of 5 goals,
+/// then opens the entry panel.
 /// </summary>
 public class CategorySelector : MonoBehaviour
 {

@@ -95,7 +95,8 @@ public class TournamentManager : MonoBehaviour
             for (int i = 0; i < charsIdxCount; i += 2)
             {
                 r = Random.Range(0, 100);
-                int winner = tsRound == 2 ? ts.charsWinners[r > 49 ? i : i + 1] : (r > 49 ? i : i + 1);
+                int winner = r > 49 ? i : i + 1;
+                if (tsRound == 2) winner = ts.charsWinners[winner];
 
                 charsSprites.Add(FilesOperations.ReadCharacterSprites(winner));
 
