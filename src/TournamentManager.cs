@@ -110,7 +110,7 @@ public class TournamentManager : MonoBehaviour
 
             charsWinners.Add(7);
 
-            ts.charsWinners = new List<int>(charsWinners);
+            if (tsRound == 1) ts.charsWinners = new List<int>(charsWinners);
 
             FilesOperations.SaveTournamentSetup(ts);
         }

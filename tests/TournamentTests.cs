@@ -35,9 +35,19 @@ public class TournamentTests : GameTest
                 UnityEngine.Random.InitState(round); // fixed draws, where a final drawn between characters 0 and 1 misses the round-1 winner
                 Run("click btnTournMode", "wait 1.5");
                 Assert.True(Active(round == 0 ? "RoundTwo_3" : "RoundThree_1"));
-                List<int> winners = FilesOperations.ReadTournamentSetup().charsWinners;
-                if (round == 1) Assert.Contains(winners[0], roundOneWinners.GetRange(0, 2));
-                roundOneWinners = winners;
+                if (round == 0)
+                {
+                    roundOneWinners = FilesOperations.ReadTournamentSetup().charsWinners;
+                }
+                else
+                {
+                    Assert.Contains(FilesOperations.ReadTournamentSetup().rivalIndex, roundOneWinners.GetRange(0, 2));
+                    // A restart with the final pending: the four semifinalists stay, and the final is drawn again between the first two.
+                    UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+                    Run("wait 0.5", "click btnTournMode", "wait 1.5");
+                    Assert.True(Active("RoundTwo_2") && Active("RoundTwo_3"));
+                    Assert.Contains(FilesOperations.ReadTournamentSetup().rivalIndex, roundOneWinners.GetRange(0, 2));
+                }
             }
         }
 
