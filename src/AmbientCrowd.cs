@@ -18,6 +18,7 @@ public class AmbientCrowd : MonoBehaviour {
 	void OnDisable()
 	{
 		EventsKF.OnGoalEvent -= GoalHappened;
+		StopAllCoroutines ();
 	}
 
 	IEnumerator RandomSource () {

@@ -351,7 +351,7 @@ public class GameManagerKF : MonoBehaviour
             p.addedSC = 1100;
             p.currenJumpLevel = 1;
             p.currentForceLevel = 1;
-            p.currentForceLevel = 1;
+            p.currentSpeedLevel = 1;
 
             GameGlobals.matchEnded = true;
 

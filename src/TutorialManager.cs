@@ -157,8 +157,8 @@ public class TutorialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call toggles the pause. The flag flips only when the ramp ends, so a second call during
-    /// a ramp runs the same direction again.
+    /// Each call toggles the pause. The flag flips when the ramp starts, so a second call during a
+    /// ramp turns the other way.
     /// </summary>
     IEnumerator PauseGame()
     {
@@ -175,6 +175,7 @@ public class TutorialManager : MonoBehaviour
     IEnumerator SetPauseTimeScale()
     {
         float accPauseTime = 0f;
+        pausedGame = true;
 
         while (accPauseTime < 1f)
         {
@@ -187,12 +188,12 @@ public class TutorialManager : MonoBehaviour
         }
 
         Time.timeScale = 0.0001f;
-        pausedGame = true;
     }
 
     IEnumerator RestoreTimeScale()
     {
         float accPauseTime = 0f;
+        pausedGame = false;
 
         while (accPauseTime < 1f)
         {
@@ -202,7 +203,6 @@ public class TutorialManager : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
         Time.timeScale = 1f;
-        pausedGame = false;
     }
 
     bool pausedGame;

@@ -187,10 +187,10 @@ public class UIManager : MonoBehaviour
         }
 
         Time.timeScale = 0.0001f;
-        // pausedGame is set only after the pause panel has faded in, so a press during the fade
-        // starts another pause.
-        yield return StartCoroutine(FadeIn(pauseGroup));
+        // pausedGame is set before the pause panel fades in, so its buttons resume even during the
+        // fade.
         pausedGame = true;
+        yield return StartCoroutine(FadeIn(pauseGroup));
     }
 
     IEnumerator RestoreTimeScale()

@@ -46,9 +46,13 @@ public class MatchTests : GameTest
         string clock = Label("timerLabel");
         Run("wait 2");
         Assert.Equal(clock, Label("timerLabel"));
-        Run("click btnExit", "wait 2");
+        Run("click btnResume", "wait 2.5");
+        Assert.Equal(1f, Time.timeScale);
+        // Exit while the pause panel still fades in: the menu runs at full speed.
+        Run("click btnPause", "wait 1.3", "click btnExit", "wait 2");
 
         Assert.Equal("MainMenu", Scene);
+        Assert.True(Active("Rewards"));
         Assert.Equal(-2, Data.addedTrophies);
         Assert.Equal(GameGlobals.goalsLimit, GameServicesManager.instance.scores["Defender"]);
     }

@@ -56,9 +56,12 @@ public class StartTests : GameTest
         Run("click btnCloseDialogue", "wait 1.5");
         Assert.Equal(1f, Time.timeScale);
 
-        Goals("GoalZonePlayer2", 1);
+        Run("wait 3.1", "send GoalZonePlayer2 OnTriggerEnter2D Ball", "wait 0.3");
         Assert.Equal("Goal!", Label("dialogueTitle"));
-        Run("click btnCloseDialogue", "wait 1.5", "click btnPause", "wait 2.5", "click btnExit", "wait 2");
+        // Closed while the pause still ramps down: play resumes.
+        Run("click btnCloseDialogue", "wait 1.5");
+        Assert.Equal(1f, Time.timeScale);
+        Run("click btnPause", "wait 2.5", "click btnExit", "wait 2");
 
         Assert.Equal("MainMenu", Scene);
         Assert.Equal(1100, Data.addedSC);

@@ -192,11 +192,15 @@ namespace UnityEngine
             if (routine != null) routine.Stop();
         }
 
+        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
+
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
 
         public void CancelInvoke(string methodName) { EngineHost.m_invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+
+        public void CancelInvoke() { EngineHost.m_invokes.RemoveAll(i => i.owner == this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

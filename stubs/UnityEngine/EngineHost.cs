@@ -292,7 +292,7 @@ namespace UnityEngine
             }
         }
 
-        private static void StopCoroutines(Behaviour b)
+        internal static void StopCoroutines(Behaviour b)
         {
             foreach (Coroutine c in m_coroutines.Where(c => c.owner == (object)b).ToList()) c.Stop();
         }
