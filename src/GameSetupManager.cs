@@ -92,18 +92,20 @@ public class GameSetupManager : MonoBehaviour {
 
     private void VideoRewardFreeEntry(){
         
-        // The handler is removed again in FreeEntry, so each ad shown adds one subscription that
-        // one reward removes.
+        // The handler is removed again in FreeEntry, and before it is added, so an ad closed
+        // without a reward leaves no second subscription.
+        Adman.OnGetReward -= this.FreeEntry;
         Adman.OnGetReward += this.FreeEntry;
         Adman.instance.ShowRewardedAd ();
     }
 
     /// <summary>
     /// Also runs on the OnRefreshEnds event. It does nothing unless an entry has been paid or
-    /// earned.
+    /// earned since the last start.
     /// </summary>
     private void EndOfPayment(){
         if (hasToStart) {
+            hasToStart = false;
             scName = "KungFutbol";
             EventsKF.CallShowLoading ();
             // The 2 second delay gives the loading overlay time to fade in before the scene loads.

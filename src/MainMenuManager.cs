@@ -280,6 +280,9 @@ public class MainMenuManager : MonoBehaviour {
     }
 
     private void CloseOptions() {
+        if (isFading == true) {
+            return;
+        }
 
         StartCoroutine(FadeToOther(returnToGroup));
     }
@@ -440,8 +443,8 @@ public class MainMenuManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator FadeToOther(CanvasGroup cgIn){
 		float cTime = 0.0f;
-		// Waits just one frame if another fade is running, so two fades can still overlap.
-		if (isFading) {
+		// Waits until another running fade has ended, so two fades never overlap.
+		while (isFading) {
 			yield return new WaitForEndOfFrame();
 		}
         isFading = true;

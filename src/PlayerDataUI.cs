@@ -57,6 +57,7 @@ public class PlayerDataUI : MonoBehaviour {
 
 	void PlayRewardedVideo ()
 	{
+		Adman.OnGetReward -= VideoWatched;
 		Adman.OnGetReward += VideoWatched;
 		Adman.instance.ShowRewardedAd ();
 	}
@@ -199,7 +200,7 @@ public class PlayerDataUI : MonoBehaviour {
 
 		// Stops every iTween running, not only the punch scale started above.
 		iTween.Stop ();
-		cg.GetComponent<RectTransform> ().localScale = Vector2.one;
+		cg.GetComponent<RectTransform> ().localScale = Vector3.one;
 
 		EndOfThings ();
 

@@ -42,6 +42,7 @@ public class Rewards : MonoBehaviour {
 	{
 		btnClaim.onClick.RemoveListener (Claim);
 		btnDuplicate.onClick.RemoveListener (WantsToDuplicate);
+		Adman.OnGetReward -= Duplicate;
 	}
 
 	protected void Claim ()
@@ -52,6 +53,7 @@ public class Rewards : MonoBehaviour {
 
 	protected void WantsToDuplicate ()
 	{
+		Adman.OnGetReward -= Duplicate;
 		Adman.OnGetReward += Duplicate;
 		Adman.instance.ShowRewardedAd ();
 	}

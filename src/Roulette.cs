@@ -28,7 +28,7 @@ public class Roulette : MonoBehaviour
     {
         Random.InitState((int)System.DateTime.Now.Ticks);
         refStopper = transform.Find("Tope_0");
-        forcePos = new Vector3(refStopper.localPosition.x, refStopper.localPosition.y, 0);
+        forcePos = new Vector3(refStopper.position.x, refStopper.position.y, 0);
 
         EventsKF.OnRouletteSetPrizes += SetNextTryPrizes;
         EventsKF.OnRouletteStarts += Spin;

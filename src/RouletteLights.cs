@@ -47,6 +47,7 @@ public class RouletteLights : MonoBehaviour
     {
         EventsKF.OnRouletteStarts -= BeginOfTry;
         EventsKF.OnRouletteEnds -= EndOfTry;
+        CancelInvoke();
     }
 
     void WaitingForSpin ()

@@ -44,7 +44,7 @@ public class RoulettePurchasesManager : MonoBehaviour
     private void PurchaseTickets()
     {
         p = FilesOperations.ReadPlayerData();
-        if (p.playerHC < ticketsPrice)
+        if (p.playerHC + p.addedHC < ticketsPrice)
         {
             ActionPurchaseCompleted(false);
             return;
@@ -71,7 +71,7 @@ public class RoulettePurchasesManager : MonoBehaviour
         }
         else
         {
-            EventsKF.CallShowMessageInt(LocalMessages.OnlyExit, 0, 0);
+            EventsKF.CallShowMessageInt(LocalMessages.WithButtons, 5, 10);
         }
 
         ReloadData();

@@ -33,6 +33,7 @@ public class RouletteRewards : Rewards {
 	{
 		btnClaim.onClick.RemoveListener (RouletteClaim);
 		btnDuplicate.onClick.RemoveListener (WantsToDuplicate);
+		Adman.OnGetReward -= Duplicate;
 	}
 
 	void RouletteClaim ()

@@ -30,7 +30,7 @@ public class RouletteUI : MonoBehaviour {
 	private Preferences pd;
 	private bool showTimeLeft;
 
-	void Awake ()
+	void OnEnable ()
 	{
 		EventsKF.OnOpenRoulette += ShowPanel;
 		EventsKF.OnRouletteShowPrize += ShowPrize;
@@ -143,11 +143,14 @@ public class RouletteUI : MonoBehaviour {
 		pd.addedTickets += buyTicketsAmount;
 		FilesOperations.SavePlayerData (pd);
 
+		btnBuy.interactable = false;
+
 		StartCoroutine (FadeOut (ticketsOptionsGroup));
 	}
 
 	void ShowRewardedVideo ()
 	{
+		Adman.OnGetReward -= RewardedTicket;
 		Adman.OnGetReward += RewardedTicket;
 		Adman.instance.ShowRewardedAd ();
 	}

@@ -111,8 +111,8 @@ public class SelectorPartsManager : UnityEngine.MonoBehaviour {
 
 		Preferences p = FilesOperations.ReadPlayerData ();
 
-		// The check uses the stored premium balance only, not pending changes.
-		if (p.playerHC < price) {
+		// The check counts the pending changes with the stored premium balance.
+		if (p.playerHC + p.addedHC < price) {
 			EventsKF.CallShowMessageInt (LocalMessages.WithButtons, 5, 10);
 			Reset ();
 		} else {

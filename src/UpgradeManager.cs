@@ -103,11 +103,13 @@ public class UpgradeManager : MonoBehaviour
                 }
                 break;
         }
+
+        FilesOperations.SavePlayerDataNoEvent(playerData);
     }
 
     bool CheckAndBuy(int cLevel)
     {
-        if (playerData.playerSC < (cLevel * 2000))
+        if (playerData.playerSC + playerData.addedSC < (cLevel * 2000))
         {
             EventsKF.CallShowMessageInt(LocalMessages.OnlyExit, 5, 11);
             return false;

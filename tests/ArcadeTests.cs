@@ -8,7 +8,10 @@ public class ArcadeTests : GameTest
     {
         StartAfterFirstLaunch(sc: 1500);
         GameGlobals.goalsLimit = 7; // as a tournament at table 3 leaves it
-        Run("click btnArcadeMode", "wait 1", "click btnArcade_1_3");
+        // A second mode tapped during the fade: one category list shows, the last one's.
+        Run("click btnTournMode", "wait 0.1", "click btnArcadeMode", "wait 2");
+        Assert.False(Active("CategoriesTournament"));
+        Run("click btnArcade_1_3");
 
         Assert.True(Active("GameEntryPanel"));
         Assert.Equal("Park League", Label("gameEntryTitle"));

@@ -35,6 +35,9 @@ public class MenuTests : GameTest
 
         Run("click btnLegs", "click btnChar_3", "wait 0.3");
         Assert.Same(FilesOperations.GetSpriteMeshByName(3, "LegL"), Part("LegL").spriteMesh);
+        // The head's 20 HC are still pending, so the 10 left do not buy the legs (30).
+        Run("click btnBuy");
+        Assert.False(FilesOperations.IsCharacterPartOwned(3, CharacterParts.Legs));
         Run("click btnReset");
         Assert.Same(FilesOperations.GetSpriteMeshByName(0, "LegL"), Part("LegL").spriteMesh);
         Assert.Same(FilesOperations.GetSpriteMeshByName(2, "Head"), Part("Head").spriteMesh);
@@ -95,14 +98,21 @@ public class MenuTests : GameTest
 
         Preferences p = Data;
         p.currenJumpLevel = 10;
+        p.playerSC = 6000;
         FilesOperations.SavePlayerDataNoEvent(p);
         Run("click btnGame", "wait 1", "click btnShop", "wait 1");
         Assert.Equal("MAX", Label("jumpUpgradePrice"));
         Assert.False(Get<Button>("btnUpgradeJump").interactable);
 
+        // A second upgrade during the first one's animation keeps both.
+        Run("click btnUpgradePower", "wait 1", "click btnUpgradeSpeed", "wait 4");
+        Assert.Equal(3, Data.currentForceLevel);
+        Assert.Equal(2, Data.currentSpeedLevel);
+        Assert.Equal(0, Data.playerSC);
+
         Run("click btnGame", "wait 1");
         Enter("Arcade", 0, 1, "btnFreeEntry");
-        Assert.Equal(15 + 4 * 2, Get<UnityStandardAssets._2D.CharacterAction>("Player").forceBallFactor);
+        Assert.Equal(15 + 4 * 3, Get<UnityStandardAssets._2D.CharacterAction>("Player").forceBallFactor);
         Assert.Equal(750f + 65f * 10, Get<UnityStandardAssets._2D.PlatformerCharacter2D>("Player").m_JumpForceFactor);
     }
 

@@ -69,7 +69,7 @@ public class RouletteTests : GameTest
         Preferences p = Data;
         p.playerTickets = 0;
         FilesOperations.SavePlayerDataNoEvent(p);
-        Run("click btnRoulette", "wait 1.5", "click btnBuy", "wait 3");
+        Run("click btnRoulette", "wait 1.5", "click btnBuy", "click btnBuy", "wait 3");
         Assert.Equal(10, Data.playerHC);
         Assert.Equal(3, Data.playerTickets);
     }

@@ -62,7 +62,10 @@ public class TournamentTests : GameTest
     {
         StartAfterFirstLaunch(sc: 2000);
         Enter("Tournament", 1, 1);
-        Run("wait 1", "click btnPlay", "wait 3");
+        // A later refresh of the balances does not start the paid entry again.
+        Run("wait 1", "click btnShop", "wait 1", "click btnSoftCoinsVideo", "wait 4");
+        Assert.True(Active("Shop"));
+        Run("click btnGame", "wait 1", "click btnTournMode", "wait 1.5", "click btnPlay", "wait 3");
 
         Assert.Equal(15 + 4 * (1 + 1 - 1), Get<UnityStandardAssets._2D.CharacterAction>("Cpu").forceBallFactor);
         Goals("GoalZonePlayer1", 5);
