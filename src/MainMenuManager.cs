@@ -137,9 +137,12 @@ public class MainMenuManager : MonoBehaviour {
     private void FromRewards(){
         if(GameGlobals.firstTime)
             MenuTutorialEnded();
+        // Init resets the groups first, so it does not cut into the fade from rewards.
+        Init ();
+        rewardsGroup.gameObject.SetActive (true);
+        gameModesGroup.gameObject.SetActive (false);
         currentGroup = rewardsGroup;
 		StartCoroutine (FadeToOther (gameModesGroup));
-        Init ();
 	}
 
     private void FromRouletteRewards(){

@@ -52,8 +52,10 @@ public class RouletteManager : MonoBehaviour
 
     public void CalculatePrize()
     {
-        int i = 0;
-        int.TryParse(lastStopperNameLeft.Substring(lastStopperNameLeft.Length - 1, 1), out i);
+        int i = -1;
+        // No stopper entered, or a name not ending in a digit, gives no prize.
+        if (lastStopperNameLeft.Length == 0 || !int.TryParse(lastStopperNameLeft.Substring(lastStopperNameLeft.Length - 1, 1), out i))
+            i = -1;
 
         if (i > -1)
         {

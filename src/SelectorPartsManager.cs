@@ -54,20 +54,10 @@ public class SelectorPartsManager : UnityEngine.MonoBehaviour {
 	{
 		EventsKF.OnPartSelectedCharPart -= SelectedPart;
 
-		// Each anonymous delegate here is a new instance, so these calls do not remove the
-		// listeners added in OnEnable.
-		btnChars [0].onClick.RemoveListener (delegate {
-			CharacterSelected (0);
-		});
-		btnChars [1].onClick.RemoveListener (delegate {
-			CharacterSelected (1);
-		});
-		btnChars [2].onClick.RemoveListener (delegate {
-			CharacterSelected (2);
-		});
-		btnChars [3].onClick.RemoveListener (delegate {
-			CharacterSelected (3);
-		});
+		btnChars [0].onClick.RemoveAllListeners ();
+		btnChars [1].onClick.RemoveAllListeners ();
+		btnChars [2].onClick.RemoveAllListeners ();
+		btnChars [3].onClick.RemoveAllListeners ();
 
 		btnBuy.onClick.RemoveListener (Buy);
 		btnEquip.onClick.RemoveListener (Equip);

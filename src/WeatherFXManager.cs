@@ -22,6 +22,9 @@ public class WeatherFXManager : MonoBehaviour
         // always does.
         rndThreshold = Random.Range(0, 100);
 
+        foreach (GameObject weatherObject in weatherObjects)
+            weatherObject.SetActive(false);
+
         if (rndThreshold < fxProbability)
         {
             int gameObjectToShow = Random.Range(0, weatherObjects.Length);
