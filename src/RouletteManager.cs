@@ -52,7 +52,7 @@ public class RouletteManager : MonoBehaviour
 
     public void CalculatePrize()
     {
-        int i = -1;
+        int i;
         // No stopper entered, or a name not ending in a digit, gives no prize.
         if (lastStopperNameLeft.Length == 0 || !int.TryParse(lastStopperNameLeft.Substring(lastStopperNameLeft.Length - 1, 1), out i))
             i = -1;
