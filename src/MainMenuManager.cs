@@ -137,13 +137,15 @@ public class MainMenuManager : MonoBehaviour {
     private void FromRewards(){
         if(GameGlobals.firstTime)
             MenuTutorialEnded();
-        // Init resets the groups first, so it does not cut into the fade from rewards.
-        Init ();
-        rewardsGroup.gameObject.SetActive (true);
-        gameModesGroup.gameObject.SetActive (false);
         currentGroup = rewardsGroup;
-		StartCoroutine (FadeToOther (gameModesGroup));
+		StartCoroutine (FadeFromRewards ());
 	}
+
+    // Init runs once the fade from rewards has ended, so it does not cut into it.
+    IEnumerator FadeFromRewards () {
+        yield return StartCoroutine (FadeToOther (gameModesGroup));
+        Init ();
+    }
 
     private void FromRouletteRewards(){
         currentGroup = rouletteRewardsGroup;

@@ -53,6 +53,9 @@ public class ArcadeTests : GameTest
         Assert.Equal("You lost", Label("lastMatchResult"));
         Run("wait 4");
         Assert.Equal(8, Data.playerTrophies);
+        // The rewards screen closes once: a screen opened afterwards stays shown.
+        Run("click btnShop", "wait 6");
+        Assert.True(Active("Shop"));
     }
 
     [Fact]
