@@ -114,7 +114,7 @@ public class PlayerDataUI : MonoBehaviour {
 	/// Saves without raising the saved event, then rechecks directly. Raising the event here would
 	/// call CheckPlayerData twice for the same data.
 	/// </summary>
-	void EndOfThings ()
+	void EndOfCounterAnim ()
 	{
 		FilesOperations.SavePlayerDataNoEvent (playerData);
 
@@ -202,7 +202,7 @@ public class PlayerDataUI : MonoBehaviour {
 		iTween.Stop ();
 		cg.GetComponent<RectTransform> ().localScale = Vector3.one;
 
-		EndOfThings ();
+		EndOfCounterAnim ();
 
 		yield break;
 	}

@@ -32,7 +32,7 @@ public class PlayerSprites : MonoBehaviour {
 		}
 
 		EventsKF.OnPartSelected += SelectedPart;
-		EventsKF.OnCharacterSelected += DoThings;
+		EventsKF.OnCharacterSelected += SelectedCharacter;
 		EventsKF.OnCharacterReset += Reset;
 
 		EventsKF.OnSavePlayerSprites += SavePlayerSprites;
@@ -57,7 +57,7 @@ public class PlayerSprites : MonoBehaviour {
 	void OnDisable ()
 	{
 		EventsKF.OnPartSelected -= SelectedPart;
-		EventsKF.OnCharacterSelected -= DoThings;
+		EventsKF.OnCharacterSelected -= SelectedCharacter;
 		EventsKF.OnCharacterReset -= Reset;
 
 		EventsKF.OnSavePlayerSprites -= SavePlayerSprites;
@@ -87,7 +87,7 @@ public class PlayerSprites : MonoBehaviour {
 		cs = -1;
 	}
 
-	void Contains ()
+	void LogPlayerParts ()
 	{
 		foreach (KeyValuePair<string,int> _kvp in playerParts) {
 			Debug.Log (_kvp.Key + " -> " + _kvp.Value.ToString ());
@@ -99,7 +99,7 @@ public class PlayerSprites : MonoBehaviour {
 		lm = _lm;
 	}
 
-	void DoThings (int charSel)
+	void SelectedCharacter (int charSel)
 	{
 		cs = charSel;
 		if (fx) {

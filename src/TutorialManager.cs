@@ -85,8 +85,8 @@ public class TutorialManager : MonoBehaviour
 
     void SetCurrentStep()
     {
-        int thesId = 0;
-        int theiId = 0;
+        int titleId = 0;
+        int descId = 0;
 
         // The saved step is the source of truth, so the dialogue follows the file rather than the
         // field.
@@ -94,11 +94,11 @@ public class TutorialManager : MonoBehaviour
 
         // Each step owns two consecutive sentence ids. Step 0 uses 60 and 61, and step 2 uses 64
         // and 65.
-        thesId = curTutStep * 2 + 60;
-        theiId = curTutStep * 2 + 61;
+        titleId = curTutStep * 2 + 60;
+        descId = curTutStep * 2 + 61;
 
-        dialogueTitle.text = SentencesReader.instance.Translation(thesId);
-        dialogueDesc.text = SentencesReader.instance.Translation(theiId);
+        dialogueTitle.text = SentencesReader.instance.Translation(titleId);
+        dialogueDesc.text = SentencesReader.instance.Translation(descId);
 
         // Setting the property saves only a value larger than the stored one. An equal or smaller
         // step changes nothing and opens no new dialogue.
