@@ -91,7 +91,7 @@ public class GameManagerKF : MonoBehaviour
 
         // The ball's scene position is captured here so every restart after a goal puts it back at
         // the same spot.
-        bPosAtStart = (Vector2) b.transform.position;
+        bPosAtStart = b.transform.position;
 
         gs = FilesOperations.ReadGameSetup();
 
@@ -199,7 +199,7 @@ public class GameManagerKF : MonoBehaviour
 
         SetupPlayerParameters();
 
-        SetupAIParameters(gs.gameType == 0);
+        SetupAIParameters(gs.gameType == (int)GameMode.Arcade);
 
         var p0 = new Preferences();
         FilesOperations.SavePlayerData(p0);
@@ -214,7 +214,7 @@ public class GameManagerKF : MonoBehaviour
 
         SetupPlayerParameters();
 
-        SetupAIParameters(gs.gameType == 0);
+        SetupAIParameters(gs.gameType == (int)GameMode.Arcade);
     }
 
     private void SetupPlayerParameters()
@@ -368,7 +368,7 @@ public class GameManagerKF : MonoBehaviour
         // category whose threshold is met wins.
         playerCat = GetCurrentCategory((int)GameGlobals.gm, p.playerTrophies);
 
-        if ((int)GameGlobals.gm == 0)
+        if (GameGlobals.gm == GameMode.Arcade)
         {
             rewardSC = gs.gameSCReward;
             trophiesOnWin = gs.trophiesOnWin;
@@ -470,7 +470,7 @@ public class GameManagerKF : MonoBehaviour
         string strGM = string.Empty;
         int cat = 0;
 
-        strGM = gm == 0 ? GameMode.Arcade.ToString() : GameMode.Tournament.ToString();
+        strGM = gm == (int)GameMode.Arcade ? GameMode.Arcade.ToString() : GameMode.Tournament.ToString();
 
         var instances = Resources.LoadAll<Categoria>("Categories/" + strGM);
 

@@ -9,7 +9,7 @@ public class RoulettePrizes : MonoBehaviour
 
     private void Awake()
     {
-        rouletteManager = FindObjectOfType<RouletteManager>().GetComponent<RouletteManager>();
+        rouletteManager = FindObjectOfType<RouletteManager>();
     }
 
     private void OnEnable()

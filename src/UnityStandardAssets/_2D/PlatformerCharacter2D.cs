@@ -96,7 +96,7 @@ namespace UnityStandardAssets._2D
             
             // Same circle centre as the ground check but with k_FeetRadius and the ball mask, so a
             // ball at the feet is told apart from one at the head.
-            Collider2D[] hit = Physics2D.OverlapCircleAll((Vector2)m_GroundCheck.position, k_FeetRadius, m_WhatIsBall);
+            Collider2D[] hit = Physics2D.OverlapCircleAll(m_GroundCheck.position, k_FeetRadius, m_WhatIsBall);
 
             for (int j = 0; j < hit.Length; j++)
             {
