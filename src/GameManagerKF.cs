@@ -201,8 +201,7 @@ public class GameManagerKF : MonoBehaviour
 
         SetupAIParameters(gs.gameType == (int)GameMode.Arcade);
 
-        var p0 = new Preferences();
-        FilesOperations.SavePlayerData(p0);
+        FilesOperations.SavePlayerData(new Preferences());
 
     }
 
@@ -437,8 +436,6 @@ public class GameManagerKF : MonoBehaviour
         }
         else
         {
-            p.addedSC = p.addedSC;
-
             p.addedTrophies += trophiesOnLose;
 
             GameGlobals.matchEnded = true;

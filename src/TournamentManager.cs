@@ -70,7 +70,6 @@ public class TournamentManager : MonoBehaviour
     void ReadSetup(int tsRound)
     {
         int r = 0;
-        int count = 0;
         int charsIdxCount = 0;
 
         charsSprites = new List<Dictionary<string, int>>();
@@ -101,8 +100,6 @@ public class TournamentManager : MonoBehaviour
                 charsSprites.Add(FilesOperations.ReadCharacterSprites(winner));
 
                 charsWinners.Add(winner);
-
-                count++;
             }
             ts.rivalIndex = charsWinners[charsWinners.Count - 1];
 
@@ -121,7 +118,6 @@ public class TournamentManager : MonoBehaviour
     void Play()
     {
         EventsKF.CallShowLoading();
-        TournamentSetup setup = FilesOperations.ReadTournamentSetup();
         GameGlobals.goalsLimit = 5 + (ts.subLevel - 1);
         SceneManager.LoadScene("KungFutbol");
     }
